@@ -1,0 +1,48 @@
+using System.Runtime.InteropServices;
+
+namespace FREngine
+{
+    /// <summary>
+    /// Each DispId must match the engine interface, because the calls are dispatched by those
+    /// numbers.
+    /// </summary>
+    [ComImport]
+    [Guid("12001031-0000-1056-976E-008048D53AE3")]
+    [TypeIdentifier]
+    public interface IEngine
+    {
+        /// <summary>
+        /// This is declared as long, 64 bits, so a window handle passed here must be widened to
+        /// fit.
+        /// </summary>
+        [DispId(2)]
+        long ParentWindow { get; set; }
+
+        [DispId(3)]
+        string ApplicationTitle { [return: MarshalAs(UnmanagedType.BStr)] get; [param: In][param: MarshalAs(UnmanagedType.BStr)] set; }
+
+        [DispId(31)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        PrepareImageMode CreatePrepareImageMode();
+
+        [DispId(51)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IIntsCollection CreateIntsCollection();
+
+        [DispId(56)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        FRDocument CreateFRDocument();
+
+        /// <summary>
+        /// WriteMethodCalls defaults to true when no value is given.
+        /// </summary>
+        [DispId(81)]
+        void StartLogging([In][MarshalAs(UnmanagedType.BStr)] string LogFileName, [In] bool WriteMethodCalls = true);
+
+        [DispId(82)]
+        void StopLogging();
+
+        [DispId(94)]
+        void LoadPredefinedProfile([In][MarshalAs(UnmanagedType.BStr)] string ProfileName);
+    }
+}

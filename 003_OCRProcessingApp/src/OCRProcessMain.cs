@@ -1,0 +1,325 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+
+using System.Runtime.InteropServices;
+
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Reflection;
+
+namespace OCRProcessingApp
+{
+    public partial class OCRProcessMain : Form
+    {
+        private CeiInfoLog _TraceLog;
+        private int _InitIntervalTime = 50;
+        private bool _ConnectionCancel;
+        
+        private OCR ocr;
+
+        public OCRProcessMain()
+        {
+            InitializeComponent();
+            _TraceLog = new CeiInfoLog();
+            Module module = Assembly.GetExecutingAssembly().GetModules()[0];
+            _TraceLog.CreateInfoHandle(Marshal.GetHINSTANCE(module));
+            _TraceLog.SetThreadName("OCRPrc");
+            _ConnectionCancel = false;
+            // One engine is loaded here and shared by every request until CloseApp unloads it.
+            ocr = new OCR();
+            ocr.Load();
+            // The timer starts the server once the form's message loop is running. The tick
+            // handler turns the timer off, so this happens once.
+            Init_Timer.Tick += new EventHandler(this.Timer_Start_Tick);
+            Init_Timer.Interval = _InitIntervalTime;
+            Init_Timer.Enabled = true;
+        }
+
+        private void Timer_Start_Tick(object Sender, EventArgs e)
+        {
+            try
+            {
+                Init_Timer.Enabled = false;
+                // This call is not awaited. Failures inside are logged and handled by its own
+                // catch, not this one.
+                RunConnectionServer();
+            }
+            catch (Exception ex)
+            {
+                _TraceLog.WriteLog(
+                    string.Format("Timer_Start_Tick Error = 0x{0}, Msg = {1}, Trace = {2}", ex.HResult.ToString("X8"), ex.Message, ex.StackTrace)
+                    , CEIINFO_LOGTYPE.CEIINFOLOG_ERROR);
+                Application.Exit();
+            }
+        }
+
+        /// <summary>
+        /// Handles one request per connection: wait, read one frame, reply, disconnect. The stop
+        /// flag is checked only after each pass.
+        /// </summary>
+        private async Task RunConnectionServer()
+        {
+            ConnectionServer ServerPipe = null;
+            try
+            {
+                _TraceLog.WriteLog("RunConnectionServer Start", CEIINFO_LOGTYPE.CEIINFOLOG_OPERATION);
+                _ConnectionCancel = false;
+                ServerPipe = new ConnectionServer();
+                ServerPipe.CreateConnectionServer();
+                do
+                {
+                    try
+                    {
+                        await ServerPipe.WaitForConnection();
+                        string RequestMessage = ServerPipe.ReceiveMessage();
+                        _TraceLog.WriteLog(string.Format("Request Message = {0}", RequestMessage), CEIINFO_LOGTYPE.CEIINFOLOG_DEBUG);
+                        string ResponseMessage = ProcessRequest(RequestMessage);
+                        // ProcessRequest always returns an object with a string "result", error
+                        // replies included.
+                        string cmd = (string)((JValue)JObject.Parse(ResponseMessage)["result"]).Value;
+                        // A close request gets no reply. The client only sees the disconnect. The
+                        // exception leads to Application.Exit and is logged as an error twice.
+                        if (cmd== "app_close")
+                        {
+                            ServerPipe.Disconnect();
+                            throw new Exception("app_close");
+                        }
+                        ServerPipe.SendMessage(ResponseMessage);
+                        ServerPipe.Disconnect();
+                        _TraceLog.WriteLog(string.Format("Response Message = {0}", ResponseMessage), CEIINFO_LOGTYPE.CEIINFOLOG_DEBUG);
+                    }
+                    catch (TaskCanceledException)
+                    {
+                    }
+                    catch (Exception ex)
+                    {
+                        _TraceLog.WriteLog(
+                            string.Format("RunConnectionServer Reserve Error = 0x{0}, Msg = {1}, Trace = {2}", ex.HResult.ToString("X8"), ex.Message, ex.StackTrace)
+                            , CEIINFO_LOGTYPE.CEIINFOLOG_ERROR);
+                        // Any other failure ends the loop and exits the application.
+                        throw;
+                    }
+                } while (!_ConnectionCancel);
+
+            }
+            catch (Exception ex)
+            {
+                _TraceLog.WriteLog(
+                    string.Format("RunConnectionServer Error = 0x{0}, Msg = {1}, Trace = {2}", ex.HResult.ToString("X8"), ex.Message, ex.StackTrace)
+                    , CEIINFO_LOGTYPE.CEIINFOLOG_ERROR);
+                Application.Exit();
+            }
+            finally
+            {
+                if (ServerPipe != null)
+                {
+                    ServerPipe.Dispose();
+                    ServerPipe = null;
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Never throws. A missing "cmd", "image_path" or "parameter", or an unknown command, comes
+        /// back as an error reply.
+        /// </summary>
+        private string ProcessRequest(string RequestMessage)
+        {
+            string mRet = "";
+            try
+            {
+                JObject request = JObject.Parse(RequestMessage);
+                JValue cmd = (JValue)request["cmd"];
+                if (cmd == null)
+                {
+                    throw new InvalidDataException();
+                }
+                string strcmd = (string)cmd.Value;
+                if (strcmd == "zone_ocr")
+                {
+                    cmd = (JValue)request["image_path"];
+                    if (cmd == null)
+                    {
+                        throw new InvalidDataException();
+                    }
+                    // The shared engine object is overwritten field by field on every request.
+                    ocr.Input_image = (string)cmd.Value;
+                    JObject param = (JObject)request["parameter"];
+                    if (param == null)
+                        throw new InvalidDataException();
+
+                    // Absent keys take the defaults below. A key present with a JSON null is not
+                    // replaced.
+                    cmd = (JValue)param["language_1"];
+                    if (cmd == null)
+                        cmd = (JValue)"english";
+                    ocr.Language1 = (string)cmd.Value;
+
+                    cmd = (JValue)param["language_2"];
+                    if (cmd == null)
+                        cmd = (JValue)"english";
+                    ocr.Language2 = (string)cmd.Value;
+
+                    cmd = (JValue)param["font"];
+                    if (cmd == null)
+                        cmd = (JValue)"default";
+                    ocr.Font = (string)cmd.Value;
+
+                    cmd = (JValue)param["mode"];
+                    if (cmd == null)
+                        cmd = (JValue)"default";
+                    ocr.Mode = (string)cmd.Value;
+
+                    cmd = (JValue)param["x_pos"];
+                    if (cmd == null)
+                        cmd = (JValue)0;
+                    // Negative values clamp to 0, so -15 becomes 0. A non-numeric string becomes
+                    // an error reply. A fraction is rounded, so 12.5 becomes 12.
+                    ocr.Xpos = (Convert.ToInt32(cmd.Value) < 0 ? 0 : Convert.ToInt32(cmd.Value));
+
+                    cmd = (JValue)param["y_pos"];
+                    if (cmd == null)
+                        cmd = (JValue)0;
+                    ocr.Ypos = (Convert.ToInt32(cmd.Value) < 0 ? 0 : Convert.ToInt32(cmd.Value));
+
+                    cmd = (JValue)param["width"];
+                    if (cmd == null)
+                        cmd = (JValue)2481;
+                    ocr.Width = (Convert.ToInt32(cmd.Value) < 0 ? 0 : Convert.ToInt32(cmd.Value));
+
+                    cmd = (JValue)param["height"];
+                    if (cmd == null)
+                        cmd = (JValue)3507;
+                    ocr.Height = (Convert.ToInt32(cmd.Value) < 0 ? 0 : Convert.ToInt32(cmd.Value));
+
+                    ocr.setupFREngine();
+                    ocr.Process();
+
+                    mRet = CreateSuccessResponse(ocr.ResultText);
+                }
+                else if (strcmd == "app_close")
+                {
+                    string ret = CreateAppCloseResponse();
+                    return ret;
+
+                }
+                else
+                {
+                    throw new InvalidDataException();
+                }
+            }
+            catch(Exception e)
+            {
+                mRet = CreateErrorResponse(e);
+            }
+            return mRet;
+        }
+
+        private static string CreateSuccessResponse(string text)
+        {
+            string message = "";
+            try
+            {
+                message = new JObject(
+                    new JProperty("result", "success"),
+                    new JProperty("text", text),
+                    new JProperty("error_code", 0),
+                    new JProperty("error_message", "")
+                    ).ToString();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            return message;
+        }
+
+
+        /// <summary>
+        /// Has the same keys as a success reply. error_code carries the exception's HResult.
+        /// </summary>
+        private static string CreateErrorResponse(Exception ex)
+        {
+            string message = "";
+            try
+            {
+                message = new JObject(
+                    new JProperty("result", "error"),
+                    new JProperty("text", ""),
+                    new JProperty("error_code", ex.HResult),
+                    new JProperty("error_message", ex.Message)
+                    ).ToString();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            return message;
+        }
+
+        private static string CreateAppCloseResponse()
+        {
+            string message = "";
+            try
+            {
+                message = new JObject(
+                    new JProperty("result", "app_close"),
+                    new JProperty("text", ""),
+                    new JProperty("error_code", 0),
+                    new JProperty("error_message", "")
+                    ).ToString();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            return message;
+        }
+
+        /// <summary>
+        /// The form-closed handler and OnApplicationExit both call this, so it may run twice.
+        /// Errors are ignored.
+        /// </summary>
+        private void CloseApp()
+        {
+            try
+            {
+                ocr.Unload();
+                _TraceLog.ReleaseInfoHandle();
+            }
+            catch(Exception)
+            {
+            }
+        }
+
+        public void OnApplicationExit(object sender, EventArgs e)
+        {
+            _TraceLog.WriteLog("OnApplicationExit", CEIINFO_LOGTYPE.CEIINFOLOG_OPERATION);
+            CloseApp();
+        }
+
+        private void OCRProcessMain_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            CloseApp();
+        }
+
+        private void button1_Click(object sender, EventArgs e)
+        {
+            RunConnectionServer();
+        }
+
+        private void button2_Click(object sender, EventArgs e)
+        {
+            // Takes effect after the current wait or request ends, which can be up to 5 s when
+            // idle.
+            _ConnectionCancel = true;
+        }
+
+
+    }
+}
