@@ -21,9 +21,29 @@ namespace FREngine
         [DispId(3)]
         string ApplicationTitle { [return: MarshalAs(UnmanagedType.BStr)] get; [param: In][param: MarshalAs(UnmanagedType.BStr)] set; }
 
+        [DispId(19)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        DocumentProcessingParams CreateDocumentProcessingParams();
+
         [DispId(31)]
         [return: MarshalAs(UnmanagedType.Interface)]
         PrepareImageMode CreatePrepareImageMode();
+
+        [DispId(34)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        PDFExportParams CreatePDFExportParams();
+
+        [DispId(35)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        RTFExportParams CreateRTFExportParams();
+
+        [DispId(37)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        XLExportParams CreateXLExportParams();
+
+        [DispId(40)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        PPTExportParams CreatePPTExportParams();
 
         [DispId(51)]
         [return: MarshalAs(UnmanagedType.Interface)]
@@ -32,6 +52,12 @@ namespace FREngine
         [DispId(56)]
         [return: MarshalAs(UnmanagedType.Interface)]
         FRDocument CreateFRDocument();
+
+        /// <summary>
+        /// The DispId of this member is not known here, so none is given.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IRegion CreateRegion();
 
         /// <summary>
         /// WriteMethodCalls defaults to true when no value is given.

@@ -1,0 +1,7 @@
+namespace FREngine
+{
+    public enum BlockTypeEnum
+    {
+        BT_Text
+    }
+}

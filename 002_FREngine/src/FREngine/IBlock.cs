@@ -1,0 +1,7 @@
+namespace FREngine
+{
+    public interface IBlock
+    {
+        ITextBlock GetAsTextBlock();
+    }
+}

@@ -1,0 +1,7 @@
+namespace FREngine
+{
+    public interface ILayout
+    {
+        ILayoutBlocks Blocks { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FREngine
+{
+    public interface IPageProcessingParams
+    {
+        IRecognizerParams RecognizerParams { get; }
+    }
+}

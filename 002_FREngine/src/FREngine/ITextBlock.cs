@@ -1,0 +1,9 @@
+namespace FREngine
+{
+    public interface ITextBlock
+    {
+        IRecognizerParams RecognizerParams { get; }
+
+        IImageProcessingParams ImageProcessingParams { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace FREngine
+{
+    public enum PDFCompressionModeEnum
+    {
+        PCM_Standard,
+        PCM_High
+    }
+}

@@ -1,0 +1,10 @@
+namespace FREngine
+{
+    public enum PageSynthesisModeEnum
+    {
+        PSM_ExactCopy,
+        PSM_EditableCopy,
+        PSM_FormattedText,
+        PSM_PlainText
+    }
+}
