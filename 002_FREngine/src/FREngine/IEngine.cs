@@ -8,7 +8,6 @@ namespace FREngine
     /// </summary>
     [ComImport]
     [Guid("12001031-0000-1056-976E-008048D53AE3")]
-    [TypeIdentifier]
     public interface IEngine
     {
         /// <summary>

@@ -3,12 +3,11 @@ using System.Runtime.InteropServices;
 namespace FREngine
 {
     /// <summary>
-    /// This is an embedded COM type. Only the members declared here can be called, and each DispId
+    /// This is a COM type. Only the members declared here can be called, and each DispId
     /// must match the engine's dispatch IDs.
     /// </summary>
     [ComImport]
     [Guid("1200104C-0000-1056-976E-008048D53AE3")]
-    [TypeIdentifier]
     public interface IImage
     {
         [DispId(2)]

@@ -10,7 +10,6 @@ namespace FREngine
     [ComImport]
     [DefaultMember("Element")]
     [Guid("12001053-0000-1056-976E-008048D53AE3")]
-    [TypeIdentifier]
     public interface IIntsCollection : IEnumerable
     {
         [DispId(6)]

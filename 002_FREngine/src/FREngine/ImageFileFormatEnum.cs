@@ -6,7 +6,6 @@ namespace FREngine
     /// The values are implicit and run from 0 in declaration order, so IFF_UnknownFormat is 0 and
     /// IFF_PDF is 30.
     /// </summary>
-    [TypeIdentifier("12000000-0000-1056-976e-008048d53ae3", "FREngine.ImageFileFormatEnum")]
     public enum ImageFileFormatEnum
     {
         /// <summary>

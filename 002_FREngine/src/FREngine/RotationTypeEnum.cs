@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 
 namespace FREngine
 {
-    [TypeIdentifier("12000000-0000-1056-976e-008048d53ae3", "FREngine.RotationTypeEnum")]
     public enum RotationTypeEnum
     {
         /// <summary>
