@@ -167,8 +167,12 @@ namespace OCRProcessingApp
                         // it.
                         bw.Write(send);                        
                         // Blocks until the client has read the whole reply, so a Disconnect right
-                        // after does not drop unread bytes.
-                        _ServerPipe.WaitForPipeDrain();
+                        // after does not drop unread bytes. Mono has no drain; there the reply is
+                        // already in the pipe when Write returns.
+                        if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                        {
+                            _ServerPipe.WaitForPipeDrain();
+                        }
                     }
                 }
             }

@@ -159,7 +159,11 @@ namespace COTFileCreateApp
                         // 送信を行う
                         writer.Write(BufferData);
                         // pipeが読み切るまで待機。
-                        _ServerPipe.WaitForPipeDrain();
+                        // Mono has no drain; there the reply is already in the pipe when Write returns.
+                        if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                        {
+                            _ServerPipe.WaitForPipeDrain();
+                        }
                     }
                 }
             }

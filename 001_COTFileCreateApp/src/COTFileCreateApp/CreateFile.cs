@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using COTFileCreateApp;
@@ -299,6 +300,196 @@ namespace COTFileCreateApp
                 // Rethrowing this way resets the exception's stack trace to this method.
                 throw ex;
             }
+        }
+
+        /// <summary>
+        /// Recognizes the pages of InputImage in their order and exports them to SavePath in the
+        /// format of Type, with the settings of this object.
+        /// </summary>
+        public void Process()
+        {
+            bool is_write_log = false;
+
+            // write log if it is neccesity
+            try
+            {
+                // A failure while checking or starting the log is ignored, so the file is still
+                // created without a log.
+                if (IsWriteAbbyyLog())
+                {
+                    is_write_log = true;
+                    string log_file = Path.Combine(Path.GetTempPath(), "COTFileCreateApp.log");
+                    engine.StartLogging(log_file, true);
+                }
+            }
+            catch (Exception)
+            {
+
+            }
+
+            FRDocument doc = engine.CreateFRDocument();
+
+            try
+            {
+                // Progress is counted from the first page of this document.
+                last_page_num = 0;
+                doc.OnProgress += document_RecognitionOnProgress;
+
+                foreach (string image in input_image)
+                {
+                    doc.AddImageFile(image, null, null);
+                }
+
+                DocumentProcessingParams dpp = engine.CreateDocumentProcessingParams();
+                IRecognizerParams rparams = dpp.PageProcessingParams.RecognizerParams;
+                rparams.SetPredefinedTextLanguage(language1 + ',' + language2);
+
+                if (mode == "fast_mode")
+                {
+                    rparams.FastMode = true;
+                }
+                else if (mode == "balanced_mode")
+                {
+                    rparams.BalancedMode = true;
+                }
+
+                if (font == "ocr-a")
+                {
+                    rparams.TextTypes = (int)TextTypeEnum.TT_OCR_A;
+                }
+                else if (font == "ocr-b")
+                {
+                    rparams.TextTypes = (int)TextTypeEnum.TT_OCR_B;
+                }
+
+                doc.Process(dpp);
+
+                if (type == "pdf")
+                {
+                    doc.Export(save_path, FileExportFormatEnum.FEF_PDF, GetPDFExportParams());
+                }
+                else if (type == "docx")
+                {
+                    doc.Export(save_path, FileExportFormatEnum.FEF_DOCX, GetRTFExportParams());
+                }
+                else if (type == "xlsx")
+                {
+                    doc.Export(save_path, FileExportFormatEnum.FEF_XLSX, GetXLExportParams());
+                }
+                else if (type == "pptx")
+                {
+                    doc.Export(save_path, FileExportFormatEnum.FEF_PPTX, GetPPTExportParams());
+                }
+                else
+                {
+                    throw new InvalidDataException();
+                }
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            finally
+            {
+                doc.Close();
+
+                // Logging is stopped only if this call started it.
+                if (is_write_log)
+                {
+                    engine.StopLogging();
+                }
+            }
+        }
+
+        private PDFExportParams GetPDFExportParams()
+        {
+            PDFExportParams pdf_params = engine.CreatePDFExportParams();
+            pdf_params.AddTextLayer = IsOn(add_ocr);
+            pdf_params.CompressionMode = comp_mode == "high" ? PDFCompressionModeEnum.PCM_High : PDFCompressionModeEnum.PCM_Standard;
+            pdf_params.CompressionQuality = comp_quality;
+            pdf_params.PDFACompatible = IsOn(pdf_a);
+
+            // Any other level, the default among them, is RC4 with 128 bits.
+            if (encrypt_level == "RC4_40")
+            {
+                pdf_params.EncryptionLevel = PDFEncryptionLevelEnum.PEL_RC4_40;
+            }
+            else if (encrypt_level == "AES_128")
+            {
+                pdf_params.EncryptionLevel = PDFEncryptionLevelEnum.PEL_AES_128;
+            }
+            else if (encrypt_level == "AES_256")
+            {
+                pdf_params.EncryptionLevel = PDFEncryptionLevelEnum.PEL_AES_256;
+            }
+            else
+            {
+                pdf_params.EncryptionLevel = PDFEncryptionLevelEnum.PEL_RC4_128;
+            }
+
+            pdf_params.UseOpenPassword = IsOn(use_open_password);
+            pdf_params.OpenPassword = open_password;
+            pdf_params.UseOwnerPassword = IsOn(use_owner_password);
+            pdf_params.OwnerPassword = owner_password;
+            pdf_params.ProhibitCopy = IsOn(prohibit_copy);
+            pdf_params.ProhibitEdit = IsOn(prohibit_edit);
+            pdf_params.ProhibitPrint = IsOn(prohibit_print);
+            return pdf_params;
+        }
+
+        private RTFExportParams GetRTFExportParams()
+        {
+            RTFExportParams rtf_params = engine.CreateRTFExportParams();
+            rtf_params.KeepLines = IsOn(keep_lines);
+
+            // Any other mode, the default among them, is an exact copy.
+            if (page_synthesis_mode == "editable_copy")
+            {
+                rtf_params.PageSynthesisMode = PageSynthesisModeEnum.PSM_EditableCopy;
+            }
+            else if (page_synthesis_mode == "formatted_text")
+            {
+                rtf_params.PageSynthesisMode = PageSynthesisModeEnum.PSM_FormattedText;
+            }
+            else if (page_synthesis_mode == "plain_text")
+            {
+                rtf_params.PageSynthesisMode = PageSynthesisModeEnum.PSM_PlainText;
+            }
+            else
+            {
+                rtf_params.PageSynthesisMode = PageSynthesisModeEnum.PSM_ExactCopy;
+            }
+
+            rtf_params.WriteRunningTitles = IsOn(write_running_titles);
+            return rtf_params;
+        }
+
+        private XLExportParams GetXLExportParams()
+        {
+            XLExportParams xl_params = engine.CreateXLExportParams();
+            xl_params.ConvertNumberStrings = IsOn(convert_string_numbers);
+            xl_params.OnePagePerWorksheet = IsOn(onepage_perworksheet);
+            xl_params.RemoveFormatting = IsOn(remove_formatting);
+            xl_params.TablesOnly = IsOn(tables_only);
+            xl_params.WriteRunningTitles = IsOn(write_running_titles);
+            return xl_params;
+        }
+
+        private PPTExportParams GetPPTExportParams()
+        {
+            PPTExportParams ppt_params = engine.CreatePPTExportParams();
+            ppt_params.KeepLines = IsOn(keep_lines);
+            ppt_params.WrapTextInBlock = IsOn(wraptext_inblock);
+            ppt_params.WriteRunningTitles = IsOn(write_running_titles);
+            return ppt_params;
+        }
+
+        /// <summary>
+        /// The option strings are "on" or "off"; anything but "on" counts as off.
+        /// </summary>
+        private static bool IsOn(string value)
+        {
+            return value == "on";
         }
 
         /// <summary>
