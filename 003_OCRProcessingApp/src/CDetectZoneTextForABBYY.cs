@@ -1,3 +1,5 @@
+using COTFileCreateApp;
+
 namespace OCRProcessingApp
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.IO;
 using Microsoft.Win32;
+using COTFileCreateApp;
 
 namespace OCRProcessingApp
 {

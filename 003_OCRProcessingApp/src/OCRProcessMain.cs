@@ -10,6 +10,7 @@ using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Reflection;
+using COTFileCreateApp;
 
 namespace OCRProcessingApp
 {
