@@ -122,11 +122,16 @@ namespace FREngineStub
 
         /// <summary>
         /// A text block holds dark text on a light ground once its image is inverted as asked, so
-        /// a block whose image is mostly dark then has nothing to read.
+        /// a block whose image is mostly dark then has nothing to read. A block must lie within
+        /// the page.
         /// </summary>
         private string ReadBlock(Block block, string blockPath)
         {
-            Rectangle rect = Rectangle.Intersect(block.Rectangle, new Rectangle(0, 0, Width, Height));
+            Rectangle rect = block.Rectangle;
+            if (rect.IsEmpty || !new Rectangle(0, 0, Width, Height).Contains(rect))
+            {
+                throw new ArgumentOutOfRangeException(nameof(block), $"The block {rect} does not lie within the page of {Width} x {Height} pixels.");
+            }
             using (Image source = Image.FromFile(ImagePath))
             using (var crop = new Bitmap(rect.Width, rect.Height, PixelFormat.Format24bppRgb))
             {
