@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -86,6 +87,21 @@ namespace COTApps.Tests
             }
         }
 
+        /// <summary>
+        /// Runs a command such as pdfinfo and returns its exit code and its standard output.
+        /// </summary>
+        private static (int ExitCode, string Output) Run(string command, string arguments)
+        {
+            var info = new ProcessStartInfo(command, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process tool = Process.Start(info))
+            {
+                string text = tool.StandardOutput.ReadToEnd();
+                tool.StandardError.ReadToEnd();
+                tool.WaitForExit();
+                return (tool.ExitCode, text);
+            }
+        }
+
         [Fact]
         public void AppCloseEndsTheProgramWithoutAReply()
         {
@@ -128,11 +144,11 @@ namespace COTApps.Tests
                 Assert.Contains("hWnd=4242 Msg=32817 wParam=1 lParam=0\nPostMessageW hWnd=4242 Msg=32817 wParam=2 lParam=0", app.Output);
                 AssertSuccess(app.Send(FileCreate("pdf", imagesOnly, new { add_ocr = "off" })));
             }
-            Assert.Contains("Pages:           2", RunningProgram.Run("pdfinfo", $"\"{withText}\"").Output);
-            string text = RunningProgram.Run("pdftotext", $"\"{withText}\" -").Output;
+            Assert.Contains("Pages:           2", Run("pdfinfo", $"\"{withText}\"").Output);
+            string text = Run("pdftotext", $"\"{withText}\" -").Output;
             Assert.True(text.IndexOf("APPLE") >= 0 && text.IndexOf("RIVER") > text.IndexOf("APPLE"), text);
-            Assert.Contains("Pages:           2", RunningProgram.Run("pdfinfo", $"\"{imagesOnly}\"").Output);
-            Assert.Equal("", RunningProgram.Run("pdftotext", $"\"{imagesOnly}\" -").Output.Trim());
+            Assert.Contains("Pages:           2", Run("pdfinfo", $"\"{imagesOnly}\"").Output);
+            Assert.Equal("", Run("pdftotext", $"\"{imagesOnly}\" -").Output.Trim());
         }
 
         [Fact]
@@ -151,8 +167,8 @@ namespace COTApps.Tests
             {
                 AssertSuccess(app.Send(FileCreate("pdf", savePath, security)));
             }
-            Assert.NotEqual(0, RunningProgram.Run("pdfinfo", $"\"{savePath}\"").ExitCode);
-            var opened = RunningProgram.Run("pdfinfo", $"-upw open-sesame \"{savePath}\"");
+            Assert.NotEqual(0, Run("pdfinfo", $"\"{savePath}\"").ExitCode);
+            var opened = Run("pdfinfo", $"-upw open-sesame \"{savePath}\"");
             Assert.Equal(0, opened.ExitCode);
             Assert.Contains("print:no copy:yes change:yes", opened.Output);
             Assert.Contains("algorithm:AES-256", opened.Output);

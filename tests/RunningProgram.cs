@@ -85,20 +85,5 @@ namespace COTApps.Tests
             }
             process.Dispose();
         }
-
-        /// <summary>
-        /// Runs a command such as pdfinfo and returns its exit code and its standard output.
-        /// </summary>
-        public static (int ExitCode, string Output) Run(string command, string arguments)
-        {
-            var info = new ProcessStartInfo(command, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            using (Process tool = Process.Start(info))
-            {
-                string text = tool.StandardOutput.ReadToEnd();
-                tool.StandardError.ReadToEnd();
-                tool.WaitForExit();
-                return (tool.ExitCode, text);
-            }
-        }
     }
 }

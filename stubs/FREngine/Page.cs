@@ -32,7 +32,6 @@ namespace FREngineStub
         {
             this.engine = engine;
             this.path = path;
-            ImagePath = path + ".png";
             image.Save(ImagePath, ImageFormat.Png);
             Width = image.Width;
             Height = image.Height;
@@ -53,7 +52,7 @@ namespace FREngineStub
             }
         }
 
-        internal string ImagePath { get; }
+        internal string ImagePath => path + ".png";
 
         /// <summary>
         /// The page as a PDF file with tesseract's text layer, once RecognizePage has run.
