@@ -66,6 +66,7 @@ namespace OCRProcessingApp
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Font = new System.Drawing.Font("Segoe UI", 9F);
             this.ClientSize = new System.Drawing.Size(378, 191);
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.label1);
