@@ -24,7 +24,7 @@ namespace COTApps.Tests
         }
 
         /// <summary>
-        /// A zone in 300 dpi units over the right-hand word of a page that holds two.
+        /// A zone_ocr request for the zone given in 300 dpi units.
         /// </summary>
         private static JObject ZoneOcr(string image, int x, int y, int width, int height)
         {

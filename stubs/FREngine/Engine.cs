@@ -20,11 +20,6 @@ namespace FREngineStub
 
         public string ApplicationTitle { get; set; }
 
-        /// <summary>
-        /// The name given to LoadPredefinedProfile; recognition does not depend on it.
-        /// </summary>
-        public string ProfileName { get; private set; }
-
         public DocumentProcessingParams CreateDocumentProcessingParams()
         {
             Log();
@@ -97,8 +92,8 @@ namespace FREngineStub
 
         public void LoadPredefinedProfile(string ProfileName)
         {
+            // Recognition does not depend on the profile; the log names it.
             Log(nameof(LoadPredefinedProfile) + " " + ProfileName);
-            this.ProfileName = ProfileName;
         }
 
         /// <summary>

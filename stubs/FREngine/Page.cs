@@ -116,7 +116,7 @@ namespace FREngineStub
         /// </summary>
         internal void RecognizePage(string languages)
         {
-            Text = Tesseract.Read(ImagePath, XResolution, languages, false, true);
+            Text = Tesseract.Read(ImagePath, XResolution, languages, true);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace FREngineStub
                 }
                 crop.Save(blockPath, ImageFormat.Png);
             }
-            return Tesseract.Read(blockPath, XResolution, ((RecognizerParams)block.RecognizerParams).Languages, true, false);
+            return Tesseract.Read(blockPath, XResolution, ((RecognizerParams)block.RecognizerParams).Languages, false);
         }
 
         private static bool IsMostlyDark(Bitmap image)

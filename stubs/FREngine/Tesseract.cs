@@ -38,15 +38,15 @@ namespace FREngineStub
         }
 
         /// <summary>
-        /// Reads the image and returns its text. A block is read as one uniform block of text, a
-        /// page with tesseract's own page layout analysis; with pdf, the page is also written as
-        /// a PDF file with the text layer, beside the image.
+        /// Reads the image and returns its text. A block is read as one uniform block of text; a
+        /// whole page with tesseract's own page layout analysis, and it is also written as a PDF
+        /// file with the text layer, beside the image.
         /// </summary>
-        internal static string Read(string imagePath, int dpi, string languages, bool block, bool pdf)
+        internal static string Read(string imagePath, int dpi, string languages, bool wholePage)
         {
             string outputBase = Path.ChangeExtension(imagePath, null);
             string arguments = $"\"{imagePath}\" \"{outputBase}\" --dpi {dpi} -l {languages}"
-                + (block ? " --psm 6" : "") + " txt" + (pdf ? " pdf" : "");
+                + (wholePage ? " txt pdf" : " --psm 6 txt");
             var info = new ProcessStartInfo("tesseract", arguments)
             {
                 UseShellExecute = false,
