@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -45,6 +47,36 @@ namespace COTApps.Tests
             JObject reply = app.Send(request);
             Assert.Equal("success", (string)reply["result"]);
             return ((string)reply["text"]).Trim();
+        }
+
+        /// <summary>
+        /// Clicks the OCR window's button at x as a user does (xdotool), and gives it a second.
+        /// </summary>
+        private static void Click(int x)
+        {
+            Process.Start("xdotool", $"search --name ^Form1$ mousemove --window %1 {x} 22 click 1").WaitForExit();
+            Thread.Sleep(1000);
+        }
+
+        [Fact]
+        public void StartAndStopKeepOneServerServing()
+        {
+            const int start = 40, stop = 120;
+            const string request = "{\"cmd\":\"scan\"}";
+            using (RunningProgram app = RunningProgram.StartOcr())
+            {
+                Assert.Equal("error", (string)app.Send(request)["result"]);
+                // Start while serving, then Stop and Start within one wait: the loop serves on.
+                Click(start);
+                Click(stop);
+                Click(start);
+                Assert.Equal("error", (string)app.Send(request)["result"]);
+                // Stop ends the loop after the next request; Start then serves anew.
+                Click(stop);
+                Assert.Equal("error", (string)app.Send(request)["result"]);
+                Click(start);
+                Assert.Equal("error", (string)app.Send(request)["result"]);
+            }
         }
 
         [Fact]

@@ -512,12 +512,6 @@ namespace OCRProcessingApp
                 }
 
                 File.Delete(output_file);
-
-                // Logging is stopped only if this call started it.
-                if (is_write_log)
-                {
-                    engine.StopLogging();
-                }
             }
 
             catch (Exception e)
@@ -529,6 +523,12 @@ namespace OCRProcessingApp
                 // Close FRDocument
 
                 doc.Close();
+
+                // Logging is stopped only if this call started it.
+                if (is_write_log)
+                {
+                    engine.StopLogging();
+                }
             }
 
            

@@ -19,6 +19,7 @@ namespace OCRProcessingApp
         private CeiInfoLog _TraceLog;
         private int _InitIntervalTime = 50;
         private bool _ConnectionCancel;
+        private Task _ServerTask = Task.CompletedTask;
         
         private OCR ocr;
 
@@ -47,7 +48,7 @@ namespace OCRProcessingApp
                 Init_Timer.Enabled = false;
                 // This call is not awaited. Failures inside are logged and handled by its own
                 // catch, not this one.
-                RunConnectionServer();
+                _ServerTask = RunConnectionServer();
             }
             catch (Exception ex)
             {
@@ -311,7 +312,13 @@ namespace OCRProcessingApp
 
         private void button1_Click(object sender, EventArgs e)
         {
-            RunConnectionServer();
+            // A server loop that is still running, stopped or not, keeps serving; only one serves
+            // the pipe.
+            _ConnectionCancel = false;
+            if (_ServerTask.IsCompleted)
+            {
+                _ServerTask = RunConnectionServer();
+            }
         }
 
         private void button2_Click(object sender, EventArgs e)
