@@ -81,7 +81,8 @@ namespace COTFileCreateApp
             catch (Exception ex)
             {
                 _TraceLog.WriteLog($"Timer_Start_Tick Error = 0x{ex.HResult:X8}, Msg = {ex.Message}, Trace = {ex.StackTrace}", CEIINFO_LOGTYPE.CEIINFOLOG_ERROR);
-                Application.Exit();
+                // The message loop has not started yet, so Application.Exit would not end it.
+                Environment.Exit(1);
             }
         }
 
