@@ -81,8 +81,10 @@ namespace OCRProcessingApp
                 {
                     // The wait is abandoned after _TimeOutTime ms (5000), so the caller's loop
                     // gets a chance to check its stop flag.
-                    CancellationTokenSource tokenSource = new CancellationTokenSource(_TimeOutTime);
-                    await _ServerPipe.WaitForConnectionAsync(tokenSource.Token);
+                    using (CancellationTokenSource tokenSource = new CancellationTokenSource(_TimeOutTime))
+                    {
+                        await _ServerPipe.WaitForConnectionAsync(tokenSource.Token);
+                    }
                 }
             }
             catch (Exception)

@@ -16,8 +16,8 @@ namespace OCRProcessingApp
         private int height = 3507;
         private int x_pos;
         private int y_pos;
-        private string language1 = "english";
-        private string language2 = "english";
+        private string language1 = "English";
+        private string language2 = "English";
         private string input_image = "";
         private string mode = "default";
         private string font = "default";
@@ -314,9 +314,9 @@ namespace OCRProcessingApp
                 // Initialize the FREngine with the predefined profile
                 engine.LoadPredefinedProfile(predefinedProfileName);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                throw e;
+                throw;
             }
         }
 
@@ -514,9 +514,9 @@ namespace OCRProcessingApp
                 File.Delete(output_file);
             }
 
-            catch (Exception e)
+            catch (Exception)
             {
-                throw e;
+                throw;
             }
             finally
             {

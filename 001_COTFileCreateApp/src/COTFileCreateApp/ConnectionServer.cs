@@ -89,10 +89,11 @@ namespace COTFileCreateApp
                 {
 
                     // タイムアウト時間設定の、キャンセルトークン（ソース）を生成
-                    var cancellationToken = new CancellationTokenSource(_TimeOutTime);
-
-                    // 非同期で、接続要求を待機する。
-                    await _ServerPipe.WaitForConnectionAsync(cancellationToken.Token);
+                    using (var cancellationToken = new CancellationTokenSource(_TimeOutTime))
+                    {
+                        // 非同期で、接続要求を待機する。
+                        await _ServerPipe.WaitForConnectionAsync(cancellationToken.Token);
+                    }
                 }
             }
             catch (Exception)

@@ -30,9 +30,9 @@ namespace COTFileCreateApp
 
         private string keep_lines = "off";
 
-        private string language1 = "english";
+        private string language1 = "English";
 
-        private string language2 = "english";
+        private string language2 = "English";
 
         private int last_page_num;
 
@@ -295,10 +295,9 @@ namespace COTFileCreateApp
                 // profile, so settings applied after this call take precedence.
                 engine.LoadPredefinedProfile(profile);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // Rethrowing this way resets the exception's stack trace to this method.
-                throw ex;
+                throw;
             }
         }
 
