@@ -312,8 +312,8 @@ namespace OCRProcessingApp
 
         private void button1_Click(object sender, EventArgs e)
         {
-            // A server loop that is still running, stopped or not, keeps serving; only one serves
-            // the pipe.
+            // A loop that is still running, even one told to stop, serves on. The pipe allows one
+            // server, so a new loop starts only after the last one has ended.
             _ConnectionCancel = false;
             if (_ServerTask.IsCompleted)
             {
