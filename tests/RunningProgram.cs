@@ -34,13 +34,13 @@ namespace COTApps.Tests
 
         public static RunningProgram StartOcr()
         {
-            return new RunningProgram("003_OCRProcessingApp", "OCRProcessingApp.exe", "", "COTOCRProcessApp");
+            return new RunningProgram("OCRProcessingApp", "OCRProcessingApp.exe", "", "COTOCRProcessApp");
         }
 
         public static RunningProgram StartFileCreate(string window)
         {
             string pipeName = "COTFileCreateTest" + Guid.NewGuid().ToString("N");
-            return new RunningProgram("001_COTFileCreateApp", "COTFileCreateApp.exe", window + " " + pipeName, pipeName);
+            return new RunningProgram("COTFileCreateApp", "COTFileCreateApp.exe", window + " " + pipeName, pipeName);
         }
 
         public string Output
