@@ -356,20 +356,18 @@ namespace OCRProcessingApp
                     null /* FinereaderEngine.FileImportType FileType = FileType_Unknown */, 
                     null /* ImprocIFace.ImageDocumentPreprocessingParams PreprocessingParams = no preprocessing */
                 );                
-                _ = engine.CreateDocumentProcessingParams().PageProcessingParams;
 
 
 
                 // Get FRPage
-                FREngine.IFRPage page = (FREngine.IFRPage)doc.Pages.Item(0);
+                FREngine.IFRPage page = doc.Pages.Item(0);
 
 
-                FREngine.IImageDocument imageDoc = (FREngine.IImageDocument)page.ImageDocument;
+                FREngine.IImageDocument imageDoc = page.ImageDocument;
 
                 // Only the horizontal resolution is read, and it scales the vertical values as
                 // well.
-                int dpi = 0;
-                dpi = imageDoc.SourceImageXResolution;
+                int dpi = imageDoc.SourceImageXResolution;
                 // Coordinates are taken as 600 dpi for black-and-white pages and 300 dpi
                 // otherwise, and are scaled up only when the scan is finer. For example, x_pos 100
                 // on a 1200 dpi black-and-white page becomes 100 * 1200 / 600 = 200. Lower
@@ -447,13 +445,11 @@ namespace OCRProcessingApp
                 // Any other font value leaves the text types as the profile sets them.
                 if (font == "ocr-a")
                 {
-                    int textCode = (int)FREngine.TextTypeEnum.TT_OCR_A;
-                    rparams.TextTypes = textCode; // set ORC A
+                    rparams.TextTypes = (int)FREngine.TextTypeEnum.TT_OCR_A;
                 }
                 else if (font == "ocr-b")
                 {
-                    int textCode = (int)FREngine.TextTypeEnum.TT_OCR_B;
-                    rparams.TextTypes = textCode; // set ORC B
+                    rparams.TextTypes = (int)FREngine.TextTypeEnum.TT_OCR_B;
                 }
 
                 // Add new block to page
@@ -461,7 +457,7 @@ namespace OCRProcessingApp
                 region2.AddRect(x_pos, y_pos, x_pos + width, y_pos + height);
                 // This second block covers the same rectangle with the image inverted, so light
                 // text on a dark ground is read too. Both blocks go into the exported text.
-                FREngine.ITextBlock block2 = (FREngine.ITextBlock)page.Layout.Blocks.AddNew(FREngine.BlockTypeEnum.BT_Text, region2, -1).GetAsTextBlock();
+                FREngine.ITextBlock block2 = page.Layout.Blocks.AddNew(FREngine.BlockTypeEnum.BT_Text, region2, -1).GetAsTextBlock();
                 FREngine.IRecognizerParams rparams2 = block2.RecognizerParams;
                 rparams2.SetPredefinedTextLanguage(language1 + ',' + language2);
                 block2.ImageProcessingParams.InvertImage = true;
@@ -477,13 +473,11 @@ namespace OCRProcessingApp
 
                 if (font == "ocr-a")
                 {
-                    int textCode = (int)FREngine.TextTypeEnum.TT_OCR_A;
-                    rparams2.TextTypes = textCode; // set ORC A
+                    rparams2.TextTypes = (int)FREngine.TextTypeEnum.TT_OCR_A;
                 }
                 else if (font == "ocr-b")
                 {
-                    int textCode = (int)FREngine.TextTypeEnum.TT_OCR_B;
-                    rparams2.TextTypes = textCode; // set ORC B
+                    rparams2.TextTypes = (int)FREngine.TextTypeEnum.TT_OCR_B;
                 }
 
 
