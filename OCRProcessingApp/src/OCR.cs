@@ -113,7 +113,7 @@ namespace OCRProcessingApp
             }
         }
 
-        public string Input_image
+        public string InputImage
         {
             get
             {

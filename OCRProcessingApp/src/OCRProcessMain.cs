@@ -150,7 +150,7 @@ namespace OCRProcessingApp
                         throw new InvalidDataException();
                     }
                     // The shared engine object is overwritten field by field on every request.
-                    ocr.Input_image = (string)cmd.Value;
+                    ocr.InputImage = (string)cmd.Value;
                     JObject param = (JObject)request["parameter"];
                     if (param == null)
                         throw new InvalidDataException();
