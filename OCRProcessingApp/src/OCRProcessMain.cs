@@ -82,10 +82,10 @@ namespace OCRProcessingApp
                         string ResponseMessage = ProcessRequest(RequestMessage);
                         // ProcessRequest always returns an object with a string "result", error
                         // replies included.
-                        string cmd = (string)((JValue)JObject.Parse(ResponseMessage)["result"]).Value;
+                        string result = (string)((JValue)JObject.Parse(ResponseMessage)["result"]).Value;
                         // A close request gets no reply. The client only sees the disconnect. The
                         // exception leads to Application.Exit and is logged as an error twice.
-                        if (cmd== "app_close")
+                        if (result== "app_close")
                         {
                             ServerPipe.Disconnect();
                             throw new Exception("app_close");
@@ -132,82 +132,81 @@ namespace OCRProcessingApp
         /// </summary>
         private string ProcessRequest(string RequestMessage)
         {
-            string mRet = "";
+            string ResponseMessage = "";
             try
             {
                 JObject request = JObject.Parse(RequestMessage);
-                JValue cmd = (JValue)request["cmd"];
-                if (cmd == null)
+                JValue jv = (JValue)request["cmd"];
+                if (jv == null)
                 {
                     throw new InvalidDataException();
                 }
-                string strcmd = (string)cmd.Value;
+                string strcmd = (string)jv.Value;
                 if (strcmd == "zone_ocr")
                 {
-                    cmd = (JValue)request["image_path"];
-                    if (cmd == null)
+                    jv = (JValue)request["image_path"];
+                    if (jv == null)
                     {
                         throw new InvalidDataException();
                     }
                     // The shared engine object is overwritten field by field on every request.
-                    ocr.InputImage = (string)cmd.Value;
+                    ocr.InputImage = (string)jv.Value;
                     JObject param = (JObject)request["parameter"];
                     if (param == null)
                         throw new InvalidDataException();
 
                     // Absent keys take the defaults below. A key present with a JSON null is not
                     // replaced.
-                    cmd = (JValue)param["language_1"];
-                    if (cmd == null)
-                        cmd = (JValue)"english";
-                    ocr.Language1 = (string)cmd.Value;
+                    jv = (JValue)param["language_1"];
+                    if (jv == null)
+                        jv = (JValue)"english";
+                    ocr.Language1 = (string)jv.Value;
 
-                    cmd = (JValue)param["language_2"];
-                    if (cmd == null)
-                        cmd = (JValue)"english";
-                    ocr.Language2 = (string)cmd.Value;
+                    jv = (JValue)param["language_2"];
+                    if (jv == null)
+                        jv = (JValue)"english";
+                    ocr.Language2 = (string)jv.Value;
 
-                    cmd = (JValue)param["font"];
-                    if (cmd == null)
-                        cmd = (JValue)"default";
-                    ocr.Font = (string)cmd.Value;
+                    jv = (JValue)param["font"];
+                    if (jv == null)
+                        jv = (JValue)"default";
+                    ocr.Font = (string)jv.Value;
 
-                    cmd = (JValue)param["mode"];
-                    if (cmd == null)
-                        cmd = (JValue)"default";
-                    ocr.Mode = (string)cmd.Value;
+                    jv = (JValue)param["mode"];
+                    if (jv == null)
+                        jv = (JValue)"default";
+                    ocr.Mode = (string)jv.Value;
 
-                    cmd = (JValue)param["x_pos"];
-                    if (cmd == null)
-                        cmd = (JValue)0;
+                    jv = (JValue)param["x_pos"];
+                    if (jv == null)
+                        jv = (JValue)0;
                     // Negative values clamp to 0, so -15 becomes 0. A non-numeric string becomes
                     // an error reply. A fraction is rounded, so 12.5 becomes 12.
-                    ocr.Xpos = (Convert.ToInt32(cmd.Value) < 0 ? 0 : Convert.ToInt32(cmd.Value));
+                    ocr.Xpos = (Convert.ToInt32(jv.Value) < 0 ? 0 : Convert.ToInt32(jv.Value));
 
-                    cmd = (JValue)param["y_pos"];
-                    if (cmd == null)
-                        cmd = (JValue)0;
-                    ocr.Ypos = (Convert.ToInt32(cmd.Value) < 0 ? 0 : Convert.ToInt32(cmd.Value));
+                    jv = (JValue)param["y_pos"];
+                    if (jv == null)
+                        jv = (JValue)0;
+                    ocr.Ypos = (Convert.ToInt32(jv.Value) < 0 ? 0 : Convert.ToInt32(jv.Value));
 
-                    cmd = (JValue)param["width"];
-                    if (cmd == null)
-                        cmd = (JValue)2481;
-                    ocr.Width = (Convert.ToInt32(cmd.Value) < 0 ? 0 : Convert.ToInt32(cmd.Value));
+                    jv = (JValue)param["width"];
+                    if (jv == null)
+                        jv = (JValue)2481;
+                    ocr.Width = (Convert.ToInt32(jv.Value) < 0 ? 0 : Convert.ToInt32(jv.Value));
 
-                    cmd = (JValue)param["height"];
-                    if (cmd == null)
-                        cmd = (JValue)3507;
-                    ocr.Height = (Convert.ToInt32(cmd.Value) < 0 ? 0 : Convert.ToInt32(cmd.Value));
+                    jv = (JValue)param["height"];
+                    if (jv == null)
+                        jv = (JValue)3507;
+                    ocr.Height = (Convert.ToInt32(jv.Value) < 0 ? 0 : Convert.ToInt32(jv.Value));
 
                     ocr.setupFREngine();
                     ocr.Process();
 
-                    mRet = CreateSuccessResponse(ocr.ResultText);
+                    ResponseMessage = CreateSuccessResponse(ocr.ResultText);
                 }
                 else if (strcmd == "app_close")
                 {
-                    string ret = CreateAppCloseResponse();
-                    return ret;
+                    return CreateAppCloseResponse();
 
                 }
                 else
@@ -217,9 +216,9 @@ namespace OCRProcessingApp
             }
             catch(Exception e)
             {
-                mRet = CreateErrorResponse(e);
+                ResponseMessage = CreateErrorResponse(e);
             }
-            return mRet;
+            return ResponseMessage;
         }
 
         private static string CreateSuccessResponse(string text)
@@ -310,7 +309,7 @@ namespace OCRProcessingApp
             CloseApp();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void startButton_Click(object sender, EventArgs e)
         {
             // A loop that is still running, even one told to stop, serves on. The pipe allows one
             // server, so a new loop starts only after the last one has ended.
@@ -321,7 +320,7 @@ namespace OCRProcessingApp
             }
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void stopButton_Click(object sender, EventArgs e)
         {
             // Takes effect after the current wait or request ends, which can be up to 5 s when
             // idle.
