@@ -89,10 +89,10 @@ namespace COTFileCreateApp
                 {
 
                     // タイムアウト時間設定の、キャンセルトークン（ソース）を生成
-                    using (var cancellationToken = new CancellationTokenSource(_TimeOutTime))
+                    using (var tokenSource = new CancellationTokenSource(_TimeOutTime))
                     {
                         // 非同期で、接続要求を待機する。
-                        await _ServerPipe.WaitForConnectionAsync(cancellationToken.Token);
+                        await _ServerPipe.WaitForConnectionAsync(tokenSource.Token);
                     }
                 }
             }
@@ -150,12 +150,12 @@ namespace COTFileCreateApp
                     using (var writer = new BinaryWriter(_ServerPipe, Encoding.UTF8, true))
                     {
                         // 送信する文字列を取得
-                        var Buffer = Encoding.UTF8.GetBytes(Response);
+                        var Content = Encoding.UTF8.GetBytes(Response);
 
                         // Total Leangth + Content の Buffer 作成
-                        var BufferData = new byte[Buffer.Length + 4];
-                        System.Buffer.BlockCopy(new int[] { Buffer.Length }, 0, BufferData, 0, 4);
-                        System.Buffer.BlockCopy(Buffer, 0, BufferData, 4, Buffer.Length);
+                        var BufferData = new byte[Content.Length + 4];
+                        Buffer.BlockCopy(new int[] { Content.Length }, 0, BufferData, 0, 4);
+                        Buffer.BlockCopy(Content, 0, BufferData, 4, Content.Length);
 
                         // 送信を行う
                         writer.Write(BufferData);
