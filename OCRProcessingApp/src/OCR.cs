@@ -557,9 +557,6 @@ namespace OCRProcessingApp
                         // below turns that into false.
                         isWriteLog = ((int)key.GetValue("OCRProcessingApp_WriteLog") == 1);
                     }
-
-                    key.Close();
-
                 }
             }
             catch

@@ -445,7 +445,7 @@ namespace COTFileCreateApp
         /// <param name="e"></param>
         public void OnApplicationExit(object sender, EventArgs e)
         {
-            _TraceLog.WriteLog($"OnApplicationExit", CEIINFO_LOGTYPE.CEIINFOLOG_OPERATION);
+            _TraceLog.WriteLog("OnApplicationExit", CEIINFO_LOGTYPE.CEIINFOLOG_OPERATION);
             CloseApp();
         }
 

@@ -544,8 +544,6 @@ namespace COTFileCreateApp
                         // below, which turns logging off.
                         result = (int)rkey.GetValue("COTFileCreateApp_WriteLog") == 1;
                     }
-                    // Redundant with the using block, which also disposes the key.
-                    rkey.Close();
                 }
             }
             catch
